@@ -89,21 +89,6 @@ namespace DM2500
 		}
 
 		[Fact]
-		public void AddrFormNextOnALeafPicksIt()
-		{
-			using( AddrForm form=new AddrForm() )
-			{
-				form.Show();
-				Click(form,"次へ");
-				Assert.Equal(0,form.RetCode);
-				Click(form,"次へ");
-				Assert.Equal(1,form.RetCode);
-				AddrForm.SADDRREC ans=form.ans;
-				Assert.Equal("丸の内一丁目",ans.name.TrimEnd('\0'));
-			}
-		}
-
-		[Fact]
 		public void MarkerFormShowsTheMarkAndOkWritesItBack()
 		{
 			CUserMark mark=new CUserMark();
@@ -165,6 +150,7 @@ namespace DM2500
 					ListBox list=form.Controls.OfType<ListBox>().Single();
 					MenuItem addr=form.Menu.MenuItems[0],marker=form.Menu.MenuItems[1];
 
+					// 次へ on a leaf picks it.
 					Run(addr.PerformClick,"住所選択",f=>{ Click(f,"次へ"); Click(f,"次へ"); });
 					Assert.Equal(new[]{ "LAYER","MARK 5","LINE 3","POLYGON 4","POLYGON2","CHAR 日比谷通り",
 						"COMBINE 丸の内ビル","LAYER","MARK 9","CHAR 皇居外苑","COMBINE 東京駅","LINE 2" },
