@@ -56,7 +56,6 @@ namespace DM2500
 		{
 			m_x=x/UNIT;
 			m_y=y/UNIT;
-			m_marks.Clear();
 			if( reader==null )
 				return true;
 			try
