@@ -98,7 +98,14 @@ namespace DM2500
 		{
 			stackindex=0;
 			// Record 0 is the root. Its nextrecno and inrecnum give the first list.
-			stack[0]=LoadRec(0,1)[0];
+			SADDRREC[] root=LoadRec(0,1);
+			// An unreadable address file leaves nothing to pick, so the form closes with RetCode 0.
+			if( root==null )
+			{
+				this.Close();
+				return;
+			}
+			stack[0]=root[0];
 			SetList(stack[0].nextrecno,stack[0].inrecnum);
 		}
 
@@ -106,6 +113,11 @@ namespace DM2500
 		{
 			list.Items.Clear();
 			reclist=LoadRec(recno,recnum);
+			if( reclist==null )
+			{
+				this.Close();
+				return;
+			}
 			foreach( SADDRREC rec	in	reclist )
 			{				
 				list.Items.Add(rec.name);

@@ -291,25 +291,23 @@ namespace DM2500
 		private void okbtn_Click(object sender, EventArgs e)
 		{
 			int index;
-			if (iconview.SelectedIndices == null || iconview.SelectedIndices.Count == 0)
+			// With no icon chosen, MARKNO keeps its old value.
+			if (iconview.SelectedIndices != null && iconview.SelectedIndices.Count > 0)
 			{
-				return;
+				// Reverses the load mapping: with 5 map icons, row 7 becomes 7 + 95 = 102.
+				index	= iconview.SelectedIndices[0];
+				if (index >= CGlobal.MapIcons.Length)
+				{
+					index += 100-CGlobal.MapIcons.Length;
+				}
+				m_mark.MARKNO = (byte)index;
 			}
-			// Reverses the load mapping: with 5 map icons, row 7 becomes 7 + 95 = 102.
-			index	= iconview.SelectedIndices[0];
-			if (index >= CGlobal.MapIcons.Length)
-			{
-				index += 100-CGlobal.MapIcons.Length;
-			}
-			m_mark.MARKNO = (byte)index;
 
-			// Returning early with no colour keeps the new MARKNO but leaves the other fields
-			// unchanged, while the OK result still closes the dialog.
-			if (colorview.SelectedIndices == null || colorview.SelectedIndices.Count == 0)
+			// With no colour chosen, COLOR keeps its old value and the other fields are still saved.
+			if (colorview.SelectedIndices != null && colorview.SelectedIndices.Count > 0)
 			{
-				return;
+				m_mark.COLOR = (byte)colorview.SelectedIndices[0];
 			}
-			m_mark.COLOR = (byte)colorview.SelectedIndices[0];
 
 			m_mark.isMark = btnString.CheckState == CheckState.Unchecked;
 
