@@ -117,7 +117,7 @@ namespace DM2500
 		{
 			uint	returnval;
 
-			returnval=(ushort)reader.ReadUInt16();
+			returnval=reader.ReadUInt16();
 			
 			// Swaps the bytes of a little-endian read. File bytes 12 34 read as 0x3412 and return
 			// 0x1234. Bits shifted above 16 are dropped by the cast.
@@ -133,7 +133,7 @@ namespace DM2500
 		{
 			uint	returnval;
 
-			returnval=(ushort)reader.ReadUInt16();
+			returnval=reader.ReadUInt16();
 			
 			// Same swap. The cast to short keeps the sign, e.g. bytes FF FE give -2.
 			return (short)(returnval>>8|returnval<<8);
@@ -169,13 +169,13 @@ namespace DM2500
 		protected Point[]	GetPoint( BinaryReader reader )
 		{
 			// One-byte count, so 0 to 255 points. Zero gives an empty array.
-			byte	fordegx=reader.ReadByte();
-			Point[]	points=new Point[fordegx];
+			byte	num=reader.ReadByte();
+			Point[]	points=new Point[num];
 			
-			for( uint cntx=0;cntx<fordegx;cntx++ )
+			for( uint i=0;i<num;i++ )
 			{
-				points[cntx].X=ReadInt16Big(reader);
-				points[cntx].Y=ReadInt16Big(reader);
+				points[i].X=ReadInt16Big(reader);
+				points[i].Y=ReadInt16Big(reader);
 			}
 			return points;
 		}
@@ -187,13 +187,13 @@ namespace DM2500
 		//---------------------------------------------------------------------
 		protected Point[]	GetPointLittle( BinaryReader reader )
 		{
-			byte fordegx=reader.ReadByte();
-			Point[]	points=new Point[fordegx];
+			byte num=reader.ReadByte();
+			Point[]	points=new Point[num];
 
-			for( uint cntx=0; cntx<fordegx;cntx++ )
+			for( uint i=0; i<num;i++ )
 			{
-				points[cntx].X=reader.ReadInt16();
-				points[cntx].Y=reader.ReadInt16();
+				points[i].X=reader.ReadInt16();
+				points[i].Y=reader.ReadInt16();
 			}
 			return points;
 		}
@@ -206,13 +206,13 @@ namespace DM2500
 		protected Point[]	GetPoint2( BinaryReader reader )
 		{
 			// Big-endian 16-bit count, up to 65535 points.
-			ushort	fordegx=ReadUInt16Big(reader);
-			Point[]	points=new Point[fordegx];
+			ushort	num=ReadUInt16Big(reader);
+			Point[]	points=new Point[num];
 			
-			for( uint cntx=0;cntx<fordegx;cntx++ )
+			for( uint i=0;i<num;i++ )
 			{
-				points[cntx].X=ReadInt16Big(reader);
-				points[cntx].Y=ReadInt16Big(reader);
+				points[i].X=ReadInt16Big(reader);
+				points[i].Y=ReadInt16Big(reader);
 			}
 			return points;
 		}
@@ -225,13 +225,13 @@ namespace DM2500
 		protected Point[]	GetPoint2Little( BinaryReader reader )
 		{
 			// Little-endian 16-bit count, unlike GetPoint2.
-			ushort fordegx=reader.ReadUInt16();
-			Point[]	points=new Point[fordegx];
+			ushort num=reader.ReadUInt16();
+			Point[]	points=new Point[num];
 
-			for( uint cntx=0; cntx<fordegx;cntx++ )
+			for( uint i=0; i<num;i++ )
 			{
-				points[cntx].X=reader.ReadInt16();
-				points[cntx].Y=reader.ReadInt16();
+				points[i].X=reader.ReadInt16();
+				points[i].Y=reader.ReadInt16();
 			}
 			return points;
 		}
@@ -403,11 +403,11 @@ namespace DM2500
 				m_point=GetPointLittle(reader);
 				// Inner rings use a big-endian 16-bit count and big-endian coordinates. The outer
 				// ring above uses a 1-byte count and little-endian coordinates.
-				ushort i=reader.ReadUInt16();
-				m_cpolygon=new Point[i][];
-				for ( uint j=0;j<i;j++ )
+				ushort num=reader.ReadUInt16();
+				m_cpolygon=new Point[num][];
+				for ( uint i=0;i<num;i++ )
 				{
-					m_cpolygon[j]=GetPoint2(reader);				
+					m_cpolygon[i]=GetPoint2(reader);				
 				}
 				return true;
 			}
