@@ -82,24 +82,24 @@ namespace DM2500
 					return null;
 
 				// Binary search, so the index must be sorted ascending by zuno.
-				int forstart=0,forend=m_mapindex.Length-1,forhit;
+				int low=0,high=m_mapindex.Length-1,mid;
 				zuno=zx*256+zy;
 
 				//検索
-				while ( forstart<=forend )
+				while ( low<=high )
 				{
-					forhit=(forstart+forend)/2;
-					if( m_mapindex[forhit].zuno<zuno )
-						forstart=forhit+1;
-					else if ( m_mapindex[forhit].zuno>zuno )
-						forend=forhit-1;
+					mid=(low+high)/2;
+					if( m_mapindex[mid].zuno<zuno )
+						low=mid+1;
+					else if ( m_mapindex[mid].zuno>zuno )
+						high=mid-1;
 					else
 					{
 						// ヒットしたら
-						m_fs.Seek(m_mapindex[forhit].pos,SeekOrigin.Begin);
+						m_fs.Seek(m_mapindex[mid].pos,SeekOrigin.Begin);
 						// Size is a ushort, so one sheet is at most 65535 bytes.
 						using( MemoryStream ms=new MemoryStream(
-							m_reader.ReadBytes(m_mapindex[forhit].size)) )
+							m_reader.ReadBytes(m_mapindex[mid].size)) )
 						{
 							BinaryReader reader=
 								new BinaryReader(ms,

@@ -13,7 +13,7 @@ namespace DM2500
 		public CMap()
 		{
 			m_fore= new ArrayList(50);
-			m_back= new ArrayList(100);;
+			m_back= new ArrayList(100);
 			m_corner= new SDFOURCORNER();
 		}
 
@@ -67,7 +67,7 @@ namespace DM2500
 		public bool	Build( BinaryReader reader )
 		{
 			long	hpos;
-			bool	forflag=false;
+			bool	isfore=false;
 
 			hpos=reader.BaseStream.Position;
 			
@@ -92,15 +92,15 @@ namespace DM2500
 			m_maxy=(int)(m_corner.lu.y>=m_corner.ru.y?m_corner.lu.y:m_corner.ru.y);
 			// Byte offset from the sheet start where foreground figures begin. Figures starting
 			// before it go to m_back.
-			ushort fordegy=reader.ReadUInt16();
+			ushort foreoffset=reader.ReadUInt16();
 
 
 			// 図形解析
 			reader.BaseStream.Position=hpos+m_headersize*2;
 			for(;;){
-				// Once set, forflag is never cleared.
-				if( !forflag && reader.BaseStream.Position-hpos>=fordegy ){
-					forflag=true;
+				// Once set, isfore is never cleared.
+				if( !isfore && reader.BaseStream.Position-hpos>=foreoffset ){
+					isfore=true;
 				}
 
 				byte	figtype;
@@ -154,7 +154,7 @@ namespace DM2500
 
 				if( cfig.Build(reader) )
 				{
-					if( forflag )
+					if( isfore )
 						m_fore.Add(cfig);
 					else
 						m_back.Add(cfig);
